@@ -644,7 +644,7 @@ public class main : Scene
 		((AudioSource) gameObject.GetComponent(typeof(AudioSource))).PlayOneShot(ClickSnd);
 		OnTransition = true;
 		
-		MouseDown = false;
+		mouseDown = false;
 		standingOffset = 0;
 		
 		// PageNames is indexed by the UI_ constants, so their order must stay in step.
