@@ -164,6 +164,7 @@ public class main : Scene
 		
 		if(GUI.Button(UX("tab1", 0, 0, FooterSize, FooterSize, ALIGN_LEFT, ALIGN_BOTTOM), "Match", guiSkin.GetStyle("sqrbut")))
 		{
+			if (CurUI == UI_MATCHES) StartCoroutine(SwitchUI(UI_LEAGUE, false)); else
             if (CurUI != UI_LEAGUE)
             {
                 StartCoroutine(SwitchUI(UI_MATCHES, false));
