@@ -145,6 +145,8 @@ public class SpriteX  : MonoBehaviour {
 
 
 	public virtual void  UpdateSprite() {
+		if (nCurAnimIndex < 0 || nCurAnimIndex >= AnimationList.length)
+			return;
 		var anim = AnimationList[nCurAnimIndex] as Animation;
 		var frame = anim.m_FrameList[nCurFrame] as Frame;
 		var texture = SpriteSheet[frame.m_nTextureIndex];
@@ -256,6 +258,7 @@ public class SpriteX  : MonoBehaviour {
 		// loaded or cached.
 		if (szHead != "BN1SPT") {
 			Debug.LogError("File: " + file.name + " is not a valid SPTX file.");
+			AnimationList = new UnityScript.Lang.Array();
 			return;
 		}
 		int iVersion = f.ReadInt();

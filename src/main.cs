@@ -359,7 +359,7 @@ public class main : Scene
 			{
 				standing = (Standing) Value;
 				tex = standing.ImageTex;
-				if(tex==null) continue;
+				if(tex==null) allHeight += 90;
 				else
 				{
 					aspectHeight = tex.height*ScrWidth/tex.width;
@@ -684,9 +684,9 @@ public class main : Scene
     {
 		if (db.NeedResourceRefresh) StartCoroutine(db.DownloadResources());
 
-		// GetKey is true on every frame the key is held. Repeats are ignored while SwitchUI is in
-		// a transition.
-		if (Input.GetKey(KeyCode.Escape))
+		// GetKeyDown is true only on the frame the key goes down, so a held key acts once. Presses
+		// during a transition are ignored by SwitchUI.
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			if (CurUI == UI_NEWS_READ) StartCoroutine(SwitchUI(UI_NEWS, false));
 			else if (CurUI == UI_ABOUT) Application.Quit();
@@ -732,13 +732,13 @@ public class main : Scene
 
         if (BkLogo1 != null)
         {
-            // The height keeps the logo's aspect ratio at a base width of 500.
-            baseHeight = BkLogo1.height * 500 / BkLogo1.width;
+            // The height keeps the logo's aspect ratio at the base width.
+            baseHeight = BkLogo1.height * baseWidth / BkLogo1.width;
             GUI.DrawTexture(new Rect(BKLPos1.x, BKLPos1.y, baseWidth, baseHeight), BkLogo1);
         }
         if (BkLogo2 != null)
         {
-            baseHeight = BkLogo2.height * 500 / BkLogo2.width;
+            baseHeight = BkLogo2.height * baseWidth / BkLogo2.width;
             GUI.DrawTexture(new Rect(BKLPos2.x, BKLPos2.y, baseWidth, baseHeight), BkLogo2);
         }
 

@@ -110,13 +110,13 @@ public class JobTests
         Assert.True(Application.quitRequested);
     }
 
-    static string Sptx(string path, string header)
+    static string Sptx(string path, string header, string first = "")
     {
         MemoryStream data = new MemoryStream();
         BinaryWriter w = new BinaryWriter(data);
         w.Write(header.Length); w.Write(Encoding.ASCII.GetBytes(header));
         foreach (int v in new[] { 1, 64, 64, 0, 0, 3 }) w.Write(v);
-        foreach (string[] anim in new[] { new[] { "", "held" }, new[] { "held", "<<STOP>>" }, new[] { "loop", "<<LOOP>>" } })
+        foreach (string[] anim in new[] { new[] { first, "held" }, new[] { "held", "<<STOP>>" }, new[] { "loop", "<<LOOP>>" } })
         {
             w.Write(Encoding.ASCII.GetBytes(anim[0].PadRight(64, '\0'))); w.Write(0);
             w.Write(Encoding.ASCII.GetBytes(anim[1].PadRight(64, '\0'))); w.Write(2);
@@ -157,5 +157,6 @@ public class JobTests
         Assert.NotNull(((SpriteRenderer)PlayerLoop.components.OfType<SpriteRenderer>().Last()).sprite);
         Session.Play("sprite " + Sptx(Path.Combine(dir, "bad.sptx"), "BROKEN"));
         Assert.Null(SpriteX.FindSpriteX("bad"));
+        Assert.DoesNotContain("Exception", Session.Play("sprite " + Sptx(Path.Combine(dir, "named.sptx"), "BN1SPT", "idle")));
     }
 }

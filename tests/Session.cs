@@ -23,14 +23,15 @@ public static class Session
     public static string Data { get { return File.ReadAllText(new Uri(Server + "data.xml").LocalPath); } }
     public static string CachePath { get { return Path.Combine(Application.persistentDataPath, "data.xml"); } }
 
-    /// <summary>What the commands print: the shown controls, sounds and opened URLs.</summary>
+    /// <summary>What the commands print: the shown controls, sounds, opened URLs and the log's warnings and errors.</summary>
     public static string Play(string commands)
     {
-        TextWriter console = Console.Out;
+        TextWriter console = Console.Out, errors = Console.Error;
         StringWriter output = new StringWriter();
         Console.SetOut(output);
+        Console.SetError(output);
         try { Player.Run(new StringReader(commands)); }
-        finally { Console.SetOut(console); }
+        finally { Console.SetOut(console); Console.SetError(errors); }
         return output.ToString();
     }
 }
