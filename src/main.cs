@@ -262,8 +262,6 @@ public class main : Scene
 
 		Rect newCurWnd = CurWnd.rect;
 		Rect newPrevWnd = PrevWnd.rect;
-		newCurWnd = new Rect(CurWnd.rect.x, CurWnd.rect.y, CurWnd.rect.width, CurWnd.rect.height);
-		newPrevWnd = new Rect(PrevWnd.rect.x, PrevWnd.rect.y, PrevWnd.rect.width, PrevWnd.rect.height);
 
 		// The window is moved down and shortened by the same amount, so its bottom edge stays
 		// above the footer while it is pulled.
@@ -305,7 +303,7 @@ public class main : Scene
 		
 		// A pointer that has moved more than 15 units from where the press started counts as a
 		// drag. List buttons ignore it so scrolling does not open an item.
-		bool touchMove = Vector2.Distance((Vector2)Input.mousePosition, PrevPos) > 15f;
+		bool touchMove = Vector2.Distance(Input.mousePosition, PrevPos) > 15f;
 		
 		if(id == UI_MATCHES)
 		{
