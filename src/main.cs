@@ -246,14 +246,14 @@ public class main : Scene
 			pullDown = 80;
 
 			Matrix4x4 matrixBackup = GUI.matrix;
-			Vector2 guiRotationPointX = rotaterRect.center;
+			Vector2 guiRotationPoint = rotaterRect.center;
 			
 			// RotateAroundPivot takes a pivot in real screen pixels, so the centre is scaled from
 			// the ScrWidth x ScrHeight layout space to Screen.width x Screen.height.
-			guiRotationPointX.x = guiRotationPointX.x*Screen.width/ScrWidth; 
-			guiRotationPointX.y = guiRotationPointX.y*Screen.height/ScrHeight;
+			guiRotationPoint.x = guiRotationPoint.x*Screen.width/ScrWidth; 
+			guiRotationPoint.y = guiRotationPoint.y*Screen.height/ScrHeight;
 			
-			GUIUtility.RotateAroundPivot(-Time.time*200, guiRotationPointX);
+			GUIUtility.RotateAroundPivot(-Time.time*200, guiRotationPoint);
 			GUI.Button(rotaterRect, string.Empty, guiSkin.GetStyle("refresh"));
 			// Restore the matrix, or every control drawn afterwards would spin with the refresh
 			// icon.
