@@ -25,12 +25,9 @@ public class Frame {
 		m_nTextureIndex = f.ReadInt();
 		m_Pivot = f.ReadVec2();
 		m_PropPivotList = new UnityScript.Lang.Array();
-		int count = 0;
-		var p = new Vector2();
-		count = f.ReadInt();
+		int count = f.ReadInt();
 		for (int i = 0; i < count; i++) {
-			p = f.ReadVec2();
-			m_PropPivotList.Push(p);
+			m_PropPivotList.Push(f.ReadVec2());
 		}
 	}
 
