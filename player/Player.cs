@@ -29,7 +29,7 @@ public static class Player
             if (field.FieldType == typeof(AudioClip)) field.SetValue(app, new AudioClip { name = field.Name });
         }
         app.FooterIcons = new Texture2D[5];
-        for (int i = 0; i < 5; i++) app.FooterIcons[i] = Blank("FooterIcons" + i, 64);
+        for (int i = 0; i < app.FooterIcons.Length; i++) app.FooterIcons[i] = Blank("FooterIcons" + i, 64);
         app.guiSkin = new GUISkin();
         return app;
     }
