@@ -47,7 +47,7 @@ public static class Player
             else if (words[0] == "show") Show();
             else if (words[0] == "tap") { Input.Tap(arg.Replace("\\n", "\n")); Settle(); }
             else if (words[0] == "pull") Pull(int.Parse(arg));
-            else if (words[0] == "key" && arg == "escape") { Press(KeyCode.Escape); Settle(); }
+            else if (words[0] == "key" && arg == "escape") { Input.keysDown.Add(KeyCode.Escape); Settle(); }
             else if (words[0] == "wait") PlayerLoop.Run(float.Parse(arg, CultureInfo.InvariantCulture));
             else if (words[0] == "sprite") AddSprite(arg.Split(' '));
             else if (words[0] != string.Empty) Console.WriteLine(Usage);
@@ -86,15 +86,6 @@ public static class Player
         Input.buttonUp = true;
         PlayerLoop.Frame();
         Input.mousePosition = start;
-    }
-
-    /// <summary>The key goes down and is held a tenth of a second, as a finger presses it, then comes up.</summary>
-    static void Press(KeyCode key)
-    {
-        Input.keys.Add(key);
-        Input.keysDown.Add(key);
-        PlayerLoop.Run(0.1f);
-        Input.keys.Remove(key);
     }
 
     static void AddSprite(string[] args)

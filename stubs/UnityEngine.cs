@@ -113,10 +113,9 @@ namespace UnityEngine
         public static string tap;
         public static Vector3 mousePosition;
         public static Touch[] touches = new Touch[0];
-        public static HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
+        public static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         public static bool GetMouseButtonDown(int button) { return button == 0 && buttonDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && buttonUp; }
-        public static bool GetKey(KeyCode key) { return keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
         /// <summary>The pointer goes down and up at one place, on the button named by its text or style name.</summary>
